@@ -30,6 +30,12 @@ namespace RailuinoGUI
 
         private BlockingCollection<String> mLines;
 
+        static Cab()
+        {
+            // ハンドラ内の例外をテストへ返す
+            Application.SetUnhandledExceptionMode( UnhandledExceptionMode.ThrowException );
+        }
+
         //*************************************************************
         /// <summary>
         /// inPointed: settings.xml が代役のポートを指す。inLocDB: LocDB.dat の中身 (null=なし)
@@ -68,6 +74,14 @@ namespace RailuinoGUI
             {
                 File.WriteAllText( mLocDBPath, inLocDB );
             }
+            Module1.gCurrentLocSpeed = 0;
+            Module1.gLastSpeed = 0;
+            Restart();
+        }
+
+        // Program と同じく Form1 を作って表示する
+        public void Restart()
+        {
             mForm = new Form1();
             mForm.Show();
         }
