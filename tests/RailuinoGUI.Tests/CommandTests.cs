@@ -29,7 +29,7 @@ namespace RailuinoGUI
                     _listed = _dlg.cBox_SerialPort.Items.Cast<object>().ToArray();
                     _dlg.cBox_SerialPort.Text = _cab.mPort;
                     _dlg.cBox_Baudrate.Text = "57600";
-                    _dlg.DialogResult = DialogResult.OK;
+                    _dlg.AcceptButton.PerformClick();
                 } );
                 _cab.Get<ToolStripButton>( "SButton_CfgSerial" ).PerformClick();
                 Assert.Contains( _cab.mPort, _listed );
@@ -39,7 +39,7 @@ namespace RailuinoGUI
                 _cab.OnDialog<Config_Serial>( _dlg =>
                 {
                     _dlg.cBox_Baudrate.Text = "9600";
-                    _dlg.DialogResult = DialogResult.Cancel;
+                    _dlg.CancelButton.PerformClick();
                 } );
                 _cab.Get<ToolStripButton>( "SButton_CfgSerial" ).PerformClick();
                 Assert.True( _port.IsOpen );

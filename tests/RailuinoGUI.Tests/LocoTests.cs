@@ -31,7 +31,7 @@ namespace RailuinoGUI
                     _dlg.cBox_LocName.Text = "BR 218 x2";
                     _dlg.tBox_AddrHigh.Text = "6";
                     _dlg.listViewFunctions.Items[0].Checked = true;
-                    _dlg.DialogResult = DialogResult.OK;
+                    _dlg.AcceptButton.PerformClick();
                 } );
                 _cab.Click( "button_AnyLocs" );
                 Assert.Equal( new object[] { "5", true, 160m, 5m, 6m, true, false }, _shown );
@@ -43,7 +43,7 @@ namespace RailuinoGUI
                 _cab.OnDialog<LocDBList>( _dlg =>
                 {
                     _dlg.cBox_LocName.Text = "changed";
-                    _dlg.DialogResult = DialogResult.Cancel;
+                    _dlg.CancelButton.PerformClick();
                 } );
                 _cab.Click( "button_AnyLocs" );
                 Assert.Equal( "BR 218 x2", _cab.Loco.mLocName );
@@ -68,7 +68,7 @@ namespace RailuinoGUI
                     _dlg.tBox_Addr.Text = "7";
                     _dlg.tBox_AddrHigh.Text = "8";
                     _dlg.cBox_MFXLoco2.Checked = true;
-                    _dlg.DialogResult = DialogResult.OK;
+                    _dlg.AcceptButton.PerformClick();
                 } );
                 _cab.Click( "button_NewLoc" );
                 Assert.Equal( new object[] { 300m, 3m, 3m, 5m, 8m }, _shown );
