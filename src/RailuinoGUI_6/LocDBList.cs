@@ -36,23 +36,10 @@ namespace RailuinoGUI
         public System.Windows.Forms.ListView listViewFunctions;
         private System.Windows.Forms.Button button_OK;
         private System.Windows.Forms.Button button_Cancel;
-        private System.ComponentModel.IContainer components = null;
 
         public LocDBList()
         {
             InitializeComponent();
-        }
-
-        /// <summary>
-        /// 使用中のリソースをすべてクリーンアップします。
-        /// </summary>
-        protected override void Dispose( bool inDisposing )
-        {
-            if ( inDisposing && ( components != null ) )
-            {
-                components.Dispose();
-            }
-            base.Dispose( inDisposing );
         }
 
         private void InitializeComponent()
