@@ -1031,12 +1031,12 @@ namespace RailuinoGUI
                             _functionform = _functionform + "0";
                         }
                     }
-                    _sw.WriteLine( String.Format( "{0},{1},{2},{3},{4},{5},{6},{7},{8},{9},{10}",
+                    _sw.WriteLine( String.Format( "{0},{1},\"{2}\",{3},\"{4}\",{5},{6},{7},{8},{9},{10}",
                             gLocList[_i].mLocAddr,
                             gLocList[_i].mLocAddr_dbl,
-                            gLocList[_i].mLocName,
+                            gLocList[_i].mLocName.Replace( "\"", "\"\"" ),
                             gLocList[_i].mLocItemNo,
-                            gLocList[_i].mLocManufacture,
+                            gLocList[_i].mLocManufacture.Replace( "\"", "\"\"" ),
                             _functionform,
                             gLocList[_i].mMaxSpeed,
                             gLocList[_i].mSpeedAccRatio,
@@ -1310,7 +1310,7 @@ namespace RailuinoGUI
         //********************************************************************
         private void toolStripButton3_Click( object sender, EventArgs e )
         {
-            ArgumentException _ex;
+            Exception _ex;
             String[] _serial;
 
             _ex = null;
@@ -1324,7 +1324,7 @@ namespace RailuinoGUI
                     {
                         serialPort.Open();
                     }
-                    catch ( ArgumentException _e )
+                    catch ( Exception _e ) when ( _e is ArgumentException || _e is IOException || _e is UnauthorizedAccessException )
                     { // エラー発生はここでキャッチします
                         _ex = _e;
                         label_Message.Text = _ex.Message;
@@ -1427,9 +1427,16 @@ namespace RailuinoGUI
             if ( _dlg.DialogResult == DialogResult.OK )
             {
                 serialPort.Close();
-                serialPort.PortName = _dlg.cBox_SerialPort.Text;
-                serialPort.BaudRate = int.Parse( _dlg.cBox_Baudrate.Text );
-                serialPort.Open();
+                try
+                {
+                    serialPort.PortName = _dlg.cBox_SerialPort.Text;
+                    serialPort.BaudRate = int.Parse( _dlg.cBox_Baudrate.Text );
+                    serialPort.Open();
+                }
+                catch ( Exception _e ) when ( _e is ArgumentException || _e is FormatException || _e is OverflowException || _e is IOException || _e is UnauthorizedAccessException )
+                {
+                    label_Message.Text = _e.Message;
+                }
             }
 
             _dlg.Dispose();
@@ -1732,6 +1739,14 @@ namespace RailuinoGUI
             if ( font != null )
             {
                 font.Dispose();
+            }
+            if ( font2 != null )
+            {
+                font2.Dispose();
+            }
+            if ( sf != null )
+            {
+                sf.Dispose();
             }
             if ( brushB1 != null )
             {
@@ -2334,10 +2349,17 @@ namespace RailuinoGUI
             g.FillRectangle(brushB3,rect);
             rect.Inflate(-2,-2);
 
+            brushB4.Dispose();
             brushB4 = new System.Drawing.Drawing2D.LinearGradientBrush( rect,
                     Color.FromArgb(60, 60, 60), Color.FromArgb(20,20,20), System.Drawing.Drawing2D.LinearGradientMode.ForwardDiagonal );
             g.FillRectangle(brushB4,rect);
 
+            pen.Dispose();
+            _pen.Dispose();
+            font.Dispose();
+            sf.Dispose();
+            brushB3.Dispose();
+            brushB4.Dispose();
         }
 
         //********************************************************************

@@ -24,6 +24,21 @@ namespace RailuinoGUI
                 object[] _listed = null;
 
                 Assert.Equal( "COM1", _port.PortName );
+                // 数字でない速度、ない port: 開かずに知らせる
+                foreach ( String[] _bad in new[] { new[] { _cab.mPort, "fast" }, new[] { "/dev/ttyACMnone", "57600" } } )
+                {
+                    _cab.Get<Label>( "label_Message" ).Text = "";
+                    _cab.OnDialog<Config_Serial>( _dlg =>
+                    {
+                        _dlg.cBox_SerialPort.Text = _bad[0];
+                        _dlg.cBox_Baudrate.Text = _bad[1];
+                        _dlg.AcceptButton.PerformClick();
+                    } );
+                    _cab.Get<ToolStripButton>( "SButton_CfgSerial" ).PerformClick();
+                    Assert.False( _port.IsOpen );
+                    Assert.NotEqual( "", _cab.Get<Label>( "label_Message" ).Text );
+                }
+
                 _cab.OnDialog<Config_Serial>( _dlg =>
                 {
                     _listed = _dlg.cBox_SerialPort.Items.Cast<object>().ToArray();
@@ -71,6 +86,14 @@ namespace RailuinoGUI
                 _cab.Expect( "setPower(0)" );
                 Assert.Equal( "START", _power.Text );
                 Assert.False( _cab.Get<Button>( "button_F1" ).Enabled );
+
+                // ない port: 開けないことを知らせ、START のまま
+                _cab.Get<SerialPort>( "serialPort" ).Close();
+                _cab.Get<SerialPort>( "serialPort" ).PortName = "/dev/ttyACMnone";
+                _cab.Get<Label>( "label_Message" ).Text = "";
+                _power.PerformClick();
+                Assert.Equal( "START", _power.Text );
+                Assert.NotEqual( "", _cab.Get<Label>( "label_Message" ).Text );
             }
         }
 

@@ -143,7 +143,9 @@ namespace RailuinoGUI
                 _cab.Start();
                 _cab.Get<ToolStripButton>( "SButton_Close" ).PerformClick();
                 _cab.Expect( "setPower(0)" );
-                Assert.Equal( TwoLocos.Replace( "\n", Environment.NewLine ), File.ReadAllText( Cab.mLocDBPath ) );
+                // 名前とメーカーは引用符で囲む
+                Assert.Equal( "16389,0,\"BR 218\",37000,\"Marklin\",0020000000000000,160,2,5,4,6" + Environment.NewLine
+                    + "7,0,\"V 200\",37800,\"Marklin\",0000000000000000,140,3,3,5,8" + Environment.NewLine, File.ReadAllText( Cab.mLocDBPath ) );
 
                 _cab.Restart();
                 _cab.Start();
