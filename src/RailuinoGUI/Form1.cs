@@ -207,7 +207,7 @@ namespace RailuinoGUI
             this.SButton_Close.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
             resources.ApplyResources( this.SButton_Close, "SButton_Close" );
             this.SButton_Close.Name = "SButton_Close";
-            this.SButton_Close.Click += new System.EventHandler( this.toolStripButton1_Click );
+            this.SButton_Close.Click += new System.EventHandler( this.SButton_Close_Click );
             // 
             // toolStripSeparator1
             // 
@@ -218,7 +218,7 @@ namespace RailuinoGUI
             // 
             resources.ApplyResources( this.SButton_Power, "SButton_Power" );
             this.SButton_Power.Name = "SButton_Power";
-            this.SButton_Power.Click += new System.EventHandler( this.toolStripButton3_Click );
+            this.SButton_Power.Click += new System.EventHandler( this.SButton_Power_Click );
             // 
             // toolStripSeparator2
             // 
@@ -231,7 +231,7 @@ namespace RailuinoGUI
             resources.ApplyResources( this.SButton_Loc, "SButton_Loc" );
             this.SButton_Loc.Name = "SButton_Loc";
             this.SButton_Loc.Tag = "1";
-            this.SButton_Loc.Click += new System.EventHandler( this.SButton_Loc_Click_1 );
+            this.SButton_Loc.Click += new System.EventHandler( this.SButton_Page_Click );
             // 
             // SButton_Acc
             // 
@@ -239,7 +239,7 @@ namespace RailuinoGUI
             resources.ApplyResources( this.SButton_Acc, "SButton_Acc" );
             this.SButton_Acc.Name = "SButton_Acc";
             this.SButton_Acc.Tag = "2";
-            this.SButton_Acc.Click += new System.EventHandler( this.SButton_Loc_Click_1 );
+            this.SButton_Acc.Click += new System.EventHandler( this.SButton_Page_Click );
             // 
             // SButton_KPAD
             // 
@@ -247,7 +247,7 @@ namespace RailuinoGUI
             resources.ApplyResources( this.SButton_KPAD, "SButton_KPAD" );
             this.SButton_KPAD.Name = "SButton_KPAD";
             this.SButton_KPAD.Tag = "3";
-            this.SButton_KPAD.Click += new System.EventHandler( this.SButton_Loc_Click_1 );
+            this.SButton_KPAD.Click += new System.EventHandler( this.SButton_Page_Click );
             // 
             // toolStripSeparator3
             // 
@@ -259,7 +259,7 @@ namespace RailuinoGUI
             this.SButton_CfgSerial.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
             resources.ApplyResources( this.SButton_CfgSerial, "SButton_CfgSerial" );
             this.SButton_CfgSerial.Name = "SButton_CfgSerial";
-            this.SButton_CfgSerial.Click += new System.EventHandler( this.toolStripButton5_Click );
+            this.SButton_CfgSerial.Click += new System.EventHandler( this.SButton_CfgSerial_Click );
             // 
             // serialPort
             // 
@@ -348,7 +348,7 @@ namespace RailuinoGUI
             this.button_F10.TabStop = false;
             this.button_F10.Tag = "9";
             this.button_F10.UseVisualStyleBackColor = true;
-            this.button_F10.Click += new System.EventHandler( this.button_F10_Click );
+            this.button_F10.Click += new System.EventHandler( this.button_Function_Click );
             // 
             // button_F11
             // 
@@ -357,7 +357,7 @@ namespace RailuinoGUI
             this.button_F11.TabStop = false;
             this.button_F11.Tag = "10";
             this.button_F11.UseVisualStyleBackColor = true;
-            this.button_F11.Click += new System.EventHandler( this.button_F10_Click );
+            this.button_F11.Click += new System.EventHandler( this.button_Function_Click );
             // 
             // button_F12
             // 
@@ -366,7 +366,7 @@ namespace RailuinoGUI
             this.button_F12.TabStop = false;
             this.button_F12.Tag = "11";
             this.button_F12.UseVisualStyleBackColor = true;
-            this.button_F12.Click += new System.EventHandler( this.button_F10_Click );
+            this.button_F12.Click += new System.EventHandler( this.button_Function_Click );
             // 
             // button_F14
             // 
@@ -375,7 +375,7 @@ namespace RailuinoGUI
             this.button_F14.TabStop = false;
             this.button_F14.Tag = "13";
             this.button_F14.UseVisualStyleBackColor = true;
-            this.button_F14.Click += new System.EventHandler( this.button_F10_Click );
+            this.button_F14.Click += new System.EventHandler( this.button_Function_Click );
             // 
             // button_F8
             // 
@@ -384,7 +384,7 @@ namespace RailuinoGUI
             this.button_F8.TabStop = false;
             this.button_F8.Tag = "7";
             this.button_F8.UseVisualStyleBackColor = true;
-            this.button_F8.Click += new System.EventHandler( this.button_F10_Click );
+            this.button_F8.Click += new System.EventHandler( this.button_Function_Click );
             // 
             // button_F9
             // 
@@ -393,7 +393,7 @@ namespace RailuinoGUI
             this.button_F9.TabStop = false;
             this.button_F9.Tag = "8";
             this.button_F9.UseVisualStyleBackColor = true;
-            this.button_F9.Click += new System.EventHandler( this.button_F10_Click );
+            this.button_F9.Click += new System.EventHandler( this.button_Function_Click );
             // 
             // button_F3
             // 
@@ -402,7 +402,7 @@ namespace RailuinoGUI
             this.button_F3.TabStop = false;
             this.button_F3.Tag = "2";
             this.button_F3.UseVisualStyleBackColor = true;
-            this.button_F3.Click += new System.EventHandler( this.button_F10_Click );
+            this.button_F3.Click += new System.EventHandler( this.button_Function_Click );
             // 
             // button_F4
             // 
@@ -411,7 +411,7 @@ namespace RailuinoGUI
             this.button_F4.TabStop = false;
             this.button_F4.Tag = "3";
             this.button_F4.UseVisualStyleBackColor = true;
-            this.button_F4.Click += new System.EventHandler( this.button_F10_Click );
+            this.button_F4.Click += new System.EventHandler( this.button_Function_Click );
             // 
             // button_F5
             // 
@@ -420,7 +420,7 @@ namespace RailuinoGUI
             this.button_F5.TabStop = false;
             this.button_F5.Tag = "4";
             this.button_F5.UseVisualStyleBackColor = true;
-            this.button_F5.Click += new System.EventHandler( this.button_F10_Click );
+            this.button_F5.Click += new System.EventHandler( this.button_Function_Click );
             // 
             // button_F6
             // 
@@ -429,7 +429,7 @@ namespace RailuinoGUI
             this.button_F6.TabStop = false;
             this.button_F6.Tag = "5";
             this.button_F6.UseVisualStyleBackColor = true;
-            this.button_F6.Click += new System.EventHandler( this.button_F10_Click );
+            this.button_F6.Click += new System.EventHandler( this.button_Function_Click );
             // 
             // button_F7
             // 
@@ -438,7 +438,7 @@ namespace RailuinoGUI
             this.button_F7.TabStop = false;
             this.button_F7.Tag = "6";
             this.button_F7.UseVisualStyleBackColor = true;
-            this.button_F7.Click += new System.EventHandler( this.button_F10_Click );
+            this.button_F7.Click += new System.EventHandler( this.button_Function_Click );
             // 
             // button_F13
             // 
@@ -447,7 +447,7 @@ namespace RailuinoGUI
             this.button_F13.TabStop = false;
             this.button_F13.Tag = "12";
             this.button_F13.UseVisualStyleBackColor = true;
-            this.button_F13.Click += new System.EventHandler( this.button_F10_Click );
+            this.button_F13.Click += new System.EventHandler( this.button_Function_Click );
             // 
             // button_F2
             // 
@@ -456,7 +456,7 @@ namespace RailuinoGUI
             this.button_F2.TabStop = false;
             this.button_F2.Tag = "1";
             this.button_F2.UseVisualStyleBackColor = true;
-            this.button_F2.Click += new System.EventHandler( this.button_F10_Click );
+            this.button_F2.Click += new System.EventHandler( this.button_Function_Click );
             // 
             // button_REV
             // 
@@ -465,7 +465,7 @@ namespace RailuinoGUI
             this.button_REV.TabStop = false;
             this.button_REV.Tag = "1";
             this.button_REV.UseVisualStyleBackColor = true;
-            this.button_REV.Click += new System.EventHandler( this.button_REV_Click );
+            this.button_REV.Click += new System.EventHandler( this.button_Direction_Click );
             // 
             // button_FWD
             // 
@@ -474,7 +474,7 @@ namespace RailuinoGUI
             this.button_FWD.TabStop = false;
             this.button_FWD.Tag = "0";
             this.button_FWD.UseVisualStyleBackColor = true;
-            this.button_FWD.Click += new System.EventHandler( this.button_REV_Click );
+            this.button_FWD.Click += new System.EventHandler( this.button_Direction_Click );
             // 
             // button_F1
             // 
@@ -483,7 +483,7 @@ namespace RailuinoGUI
             this.button_F1.TabStop = false;
             this.button_F1.Tag = "0";
             this.button_F1.UseVisualStyleBackColor = true;
-            this.button_F1.Click += new System.EventHandler( this.button_F10_Click );
+            this.button_F1.Click += new System.EventHandler( this.button_Function_Click );
             // 
             // MeterBox
             // 
@@ -565,7 +565,7 @@ namespace RailuinoGUI
             this.button6021_REV.TabStop = false;
             this.button6021_REV.Tag = "1";
             this.button6021_REV.UseVisualStyleBackColor = false;
-            this.button6021_REV.Click += new System.EventHandler( this.button6021_REV_Click );
+            this.button6021_REV.Click += new System.EventHandler( this.button6021_Direction_Click );
             // 
             // button6021_FWD
             // 
@@ -575,7 +575,7 @@ namespace RailuinoGUI
             this.button6021_FWD.TabStop = false;
             this.button6021_FWD.Tag = "0";
             this.button6021_FWD.UseVisualStyleBackColor = false;
-            this.button6021_FWD.Click += new System.EventHandler( this.button6021_REV_Click );
+            this.button6021_FWD.Click += new System.EventHandler( this.button6021_Direction_Click );
             // 
             // button6021_F4
             // 
@@ -585,7 +585,7 @@ namespace RailuinoGUI
             this.button6021_F4.TabStop = false;
             this.button6021_F4.Tag = "4";
             this.button6021_F4.UseVisualStyleBackColor = false;
-            this.button6021_F4.Click += new System.EventHandler( this.button6021_F4_Click );
+            this.button6021_F4.Click += new System.EventHandler( this.button6021_Function_Click );
             // 
             // button6021_F3
             // 
@@ -595,7 +595,7 @@ namespace RailuinoGUI
             this.button6021_F3.TabStop = false;
             this.button6021_F3.Tag = "3";
             this.button6021_F3.UseVisualStyleBackColor = false;
-            this.button6021_F3.Click += new System.EventHandler( this.button6021_F4_Click );
+            this.button6021_F3.Click += new System.EventHandler( this.button6021_Function_Click );
             // 
             // button6021_F2
             // 
@@ -605,7 +605,7 @@ namespace RailuinoGUI
             this.button6021_F2.TabStop = false;
             this.button6021_F2.Tag = "2";
             this.button6021_F2.UseVisualStyleBackColor = false;
-            this.button6021_F2.Click += new System.EventHandler( this.button6021_F4_Click );
+            this.button6021_F2.Click += new System.EventHandler( this.button6021_Function_Click );
             // 
             // button6021_F1
             // 
@@ -615,7 +615,7 @@ namespace RailuinoGUI
             this.button6021_F1.TabStop = false;
             this.button6021_F1.Tag = "1";
             this.button6021_F1.UseVisualStyleBackColor = false;
-            this.button6021_F1.Click += new System.EventHandler( this.button6021_F4_Click );
+            this.button6021_F1.Click += new System.EventHandler( this.button6021_Function_Click );
             // 
             // AccBar_6021
             // 
@@ -641,7 +641,7 @@ namespace RailuinoGUI
             this.button6021_0.TabStop = false;
             this.button6021_0.Tag = "0";
             this.button6021_0.UseVisualStyleBackColor = false;
-            this.button6021_0.Click += new System.EventHandler( this.button10_Click );
+            this.button6021_0.Click += new System.EventHandler( this.button6021_Digit_Click );
             // 
             // button6021_9
             // 
@@ -651,7 +651,7 @@ namespace RailuinoGUI
             this.button6021_9.TabStop = false;
             this.button6021_9.Tag = "9";
             this.button6021_9.UseVisualStyleBackColor = false;
-            this.button6021_9.Click += new System.EventHandler( this.button10_Click );
+            this.button6021_9.Click += new System.EventHandler( this.button6021_Digit_Click );
             // 
             // button6021_8
             // 
@@ -661,7 +661,7 @@ namespace RailuinoGUI
             this.button6021_8.TabStop = false;
             this.button6021_8.Tag = "8";
             this.button6021_8.UseVisualStyleBackColor = false;
-            this.button6021_8.Click += new System.EventHandler( this.button10_Click );
+            this.button6021_8.Click += new System.EventHandler( this.button6021_Digit_Click );
             // 
             // button6021_7
             // 
@@ -671,7 +671,7 @@ namespace RailuinoGUI
             this.button6021_7.TabStop = false;
             this.button6021_7.Tag = "7";
             this.button6021_7.UseVisualStyleBackColor = false;
-            this.button6021_7.Click += new System.EventHandler( this.button10_Click );
+            this.button6021_7.Click += new System.EventHandler( this.button6021_Digit_Click );
             // 
             // button6021_6
             // 
@@ -681,7 +681,7 @@ namespace RailuinoGUI
             this.button6021_6.TabStop = false;
             this.button6021_6.Tag = "6";
             this.button6021_6.UseVisualStyleBackColor = false;
-            this.button6021_6.Click += new System.EventHandler( this.button10_Click );
+            this.button6021_6.Click += new System.EventHandler( this.button6021_Digit_Click );
             // 
             // button6021_5
             // 
@@ -691,7 +691,7 @@ namespace RailuinoGUI
             this.button6021_5.TabStop = false;
             this.button6021_5.Tag = "5";
             this.button6021_5.UseVisualStyleBackColor = false;
-            this.button6021_5.Click += new System.EventHandler( this.button10_Click );
+            this.button6021_5.Click += new System.EventHandler( this.button6021_Digit_Click );
             // 
             // button6021_4
             // 
@@ -701,7 +701,7 @@ namespace RailuinoGUI
             this.button6021_4.TabStop = false;
             this.button6021_4.Tag = "4";
             this.button6021_4.UseVisualStyleBackColor = false;
-            this.button6021_4.Click += new System.EventHandler( this.button10_Click );
+            this.button6021_4.Click += new System.EventHandler( this.button6021_Digit_Click );
             // 
             // button6021_3
             // 
@@ -711,7 +711,7 @@ namespace RailuinoGUI
             this.button6021_3.TabStop = false;
             this.button6021_3.Tag = "3";
             this.button6021_3.UseVisualStyleBackColor = false;
-            this.button6021_3.Click += new System.EventHandler( this.button10_Click );
+            this.button6021_3.Click += new System.EventHandler( this.button6021_Digit_Click );
             // 
             // button6021_2
             // 
@@ -721,7 +721,7 @@ namespace RailuinoGUI
             this.button6021_2.TabStop = false;
             this.button6021_2.Tag = "2";
             this.button6021_2.UseVisualStyleBackColor = false;
-            this.button6021_2.Click += new System.EventHandler( this.button10_Click );
+            this.button6021_2.Click += new System.EventHandler( this.button6021_Digit_Click );
             // 
             // button6021_1
             // 
@@ -731,7 +731,7 @@ namespace RailuinoGUI
             this.button6021_1.TabStop = false;
             this.button6021_1.Tag = "1";
             this.button6021_1.UseVisualStyleBackColor = false;
-            this.button6021_1.Click += new System.EventHandler( this.button10_Click );
+            this.button6021_1.Click += new System.EventHandler( this.button6021_Digit_Click );
             // 
             // LeverBox
             // 
@@ -1308,7 +1308,7 @@ namespace RailuinoGUI
         //********************************************************************
         // コントロールモニター起動停止。serialPortのオープン・クローズ設定
         //********************************************************************
-        private void toolStripButton3_Click( object sender, EventArgs e )
+        private void SButton_Power_Click( object sender, EventArgs e )
         {
             Exception _ex;
             String[] _serial;
@@ -1367,7 +1367,7 @@ namespace RailuinoGUI
         //********************************************************************
         // アプリケーションクローズ
         //********************************************************************
-        private void toolStripButton1_Click( object sender, EventArgs e )
+        private void SButton_Close_Click( object sender, EventArgs e )
         {
             Close();
         }
@@ -1411,7 +1411,7 @@ namespace RailuinoGUI
         //********************************************************************
         // serial cble 設定ダイアログ表示
         //********************************************************************
-        private void toolStripButton5_Click( object sender, EventArgs e )
+        private void SButton_CfgSerial_Click( object sender, EventArgs e )
         {
             Config_Serial _dlg = null;
 
@@ -1445,7 +1445,7 @@ namespace RailuinoGUI
         //********************************************************************
         // 機関車ファンクションON/OFFボタン
         //********************************************************************
-        private void button_F10_Click( object sender, EventArgs e )
+        private void button_Function_Click( object sender, EventArgs e )
         {
             int _actiontype;
             int _funcid;
@@ -1525,7 +1525,7 @@ namespace RailuinoGUI
         //********************************************************************
         // 機関車の移動方向を変えるボタン
         //********************************************************************
-        private void button_REV_Click( object sender, EventArgs e )
+        private void button_Direction_Click( object sender, EventArgs e )
         {
             int _addrtype;
             int _tempvalue;
@@ -2131,7 +2131,7 @@ namespace RailuinoGUI
         //********************************************************************
         // 数字入力パッド1
         //********************************************************************
-        private void button10_Click( object sender, EventArgs e )
+        private void button6021_Digit_Click( object sender, EventArgs e )
         {
             Button _btn = null;
             int _left;
@@ -2146,7 +2146,7 @@ namespace RailuinoGUI
         //********************************************************************
         // ファンクション切り替えスイッチ ON-OFF
         //********************************************************************
-        private void button6021_F4_Click( object sender, EventArgs e )
+        private void button6021_Function_Click( object sender, EventArgs e )
         {
             int _funcnumber;
             Button _btn = null;
@@ -2162,7 +2162,7 @@ namespace RailuinoGUI
         //********************************************************************
         // 方向切替
         //********************************************************************
-        private void button6021_REV_Click( object sender, EventArgs e )
+        private void button6021_Direction_Click( object sender, EventArgs e )
         {
             int _addrtype;
             Button _btn = null;
@@ -2205,7 +2205,7 @@ namespace RailuinoGUI
         //********************************************************************
         // 表示ページ変更
         //********************************************************************
-        private void SButton_Loc_Click_1( object sender, EventArgs e )
+        private void SButton_Page_Click( object sender, EventArgs e )
         {
             int _pageid;
 
