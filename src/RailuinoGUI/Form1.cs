@@ -956,7 +956,6 @@ namespace RailuinoGUI
             FileStream _stream = null;
             XmlSerializer _serializer = null;
 
-            _stream = null;
             _serializer = new XmlSerializer( typeof( AppSetting ) );
             _stream = new FileStream( Application.StartupPath + "\\settings.xml", FileMode.Create );
 
@@ -974,9 +973,6 @@ namespace RailuinoGUI
             FileStream _stream = null;
             Boolean _Loaded = false;
             XmlSerializer _serializer = null;
-
-            _stream = null;
-            _Loaded = false;
 
             if ( gAppSettings == null )
             {
@@ -1273,11 +1269,9 @@ namespace RailuinoGUI
         //*************************************************************
         private int ParseStrToInt( String aText )
         {
-            int _value;
             int _parsedvalue;
             Int32.TryParse( aText, out _parsedvalue );
-            _value = _parsedvalue;
-            return _value;
+            return _parsedvalue;
         }
 
         //********************************************************************
@@ -1310,10 +1304,8 @@ namespace RailuinoGUI
         //********************************************************************
         private void SButton_Power_Click( object sender, EventArgs e )
         {
-            Exception _ex;
             String[] _serial;
 
-            _ex = null;
             _serial = SerialPort.GetPortNames();
             if ( _serial.Length > 0 )
             {
@@ -1326,8 +1318,7 @@ namespace RailuinoGUI
                     }
                     catch ( Exception _e ) when ( _e is ArgumentException || _e is IOException || _e is UnauthorizedAccessException )
                     { // エラー発生はここでキャッチします
-                        _ex = _e;
-                        label_Message.Text = _ex.Message;
+                        label_Message.Text = _e.Message;
                         return;
                     }
                 }
@@ -1528,7 +1519,6 @@ namespace RailuinoGUI
         private void button_Direction_Click( object sender, EventArgs e )
         {
             int _addrtype;
-            int _tempvalue;
             int _addr;
             int _addr_dbl;
             Button _btn = null;
@@ -1551,9 +1541,7 @@ namespace RailuinoGUI
 
             if ( _addr_dbl > 0 )
             {
-                _tempvalue = _addrtype;
-
-                switch ( _tempvalue )
+                switch ( _addrtype )
                 {
                 case 0:
                     RAILUINO_setLocoDirection( _addr_dbl, 1 );
@@ -1588,19 +1576,6 @@ namespace RailuinoGUI
             LinearGradientBrush brushB3 = null;
             LinearGradientBrush brushB4 = null;
             LinearGradientBrush brushB5 = null;
-
-            brushB1 = null;
-            brushB2 = null;
-            brushB3 = null;
-            brushB4 = null;
-            brushB5 = null;
-
-            pen = null;
-            pen2 = null;
-            font = null;
-            font2 = null;
-            sf = null;
-            LeverValueTxt = null;
 
             angle = 0;
             cy = 160;
@@ -1854,18 +1829,11 @@ namespace RailuinoGUI
 
             if ( e.Item.Checked )
             {
-                Rectangle rect2;
-                Rectangle org2 = e.Bounds;
-                rect2 = e.Bounds;
-                Point point2 = new Point( rect2.Left, org2.Top );
-                checkimgList.Draw( g, point2, 1 );
+                checkimgList.Draw( g, e.Bounds.Location, 1 );
             }
             else
             {
-                Rectangle org1 = e.Bounds;
-                Rectangle rect1 = e.Bounds;
-                Point point1 = new Point( rect1.Left, org1.Top );
-                checkimgList.Draw( g, point1, 0 );
+                checkimgList.Draw( g, e.Bounds.Location, 0 );
             }
             offset = 16;
             rec = e.Bounds;
@@ -2257,13 +2225,7 @@ namespace RailuinoGUI
             LinearGradientBrush brushB3 = null;
             LinearGradientBrush brushB4 = null;
 
-            sf = null;
             leverdata = null;
-
-            brushB4 = null;
-            brushB3 = null;
-
-            font = null;
 
             g = e.Graphics;           // グラフィックスオブジェクト作成
             g.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;
@@ -2297,9 +2259,7 @@ namespace RailuinoGUI
                 mylevel = wkMaxLevel - i;
                 if ( mylevel > 0 )
                 {
-                    int _posvalue;
-                    _posvalue = Math.Abs( mylevel );
-                    leverdata = "P" + _posvalue.ToString();
+                    leverdata = "P" + Math.Abs( mylevel ).ToString();
                 }
                 else if ( mylevel == 0 )
                 {
@@ -2307,9 +2267,7 @@ namespace RailuinoGUI
                 }
                 else if ( mylevel < 0 )
                 {
-                    int _negvalue;
-                    _negvalue = Math.Abs( mylevel );
-                    leverdata = "B" + _negvalue.ToString();
+                    leverdata = "B" + Math.Abs( mylevel ).ToString();
                 }
                 g.DrawLine( pen, CoX, TempTop, pxb, pyb );
                 if ( mylevel == LeverValue )
