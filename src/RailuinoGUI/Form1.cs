@@ -1011,35 +1011,33 @@ namespace RailuinoGUI
 
             _functionform = null;
             _sw = new StreamWriter( Application.StartupPath + "\\LocDB.dat", false );
-            {
-                for ( _i = 0; _i < gLocList.Count; _i++ )
-                { // 個数分繰り返し
+            for ( _i = 0; _i < gLocList.Count; _i++ )
+            { // 個数分繰り返し
 
-                    _functionform = "";
-                    for ( _funcid = 0; _funcid < 16; _funcid++ )
+                _functionform = "";
+                for ( _funcid = 0; _funcid < 16; _funcid++ )
+                {
+                    if ( gLocList[_i].mFunctionTable[_funcid] == 2 )
                     {
-                        if ( gLocList[_i].mFunctionTable[_funcid] == 2 )
-                        {
-                            _functionform = _functionform + "2";
-                        }
-                        else
-                        {
-                            _functionform = _functionform + "0";
-                        }
+                        _functionform = _functionform + "2";
                     }
-                    _sw.WriteLine( String.Format( "{0},{1},\"{2}\",{3},\"{4}\",{5},{6},{7},{8},{9},{10}",
-                            gLocList[_i].mLocAddr,
-                            gLocList[_i].mLocAddr_dbl,
-                            gLocList[_i].mLocName.Replace( "\"", "\"\"" ),
-                            gLocList[_i].mLocItemNo,
-                            gLocList[_i].mLocManufacture.Replace( "\"", "\"\"" ),
-                            _functionform,
-                            gLocList[_i].mMaxSpeed,
-                            gLocList[_i].mSpeedAccRatio,
-                            gLocList[_i].mSpeedRedRatio,
-                            gLocList[_i].mSpeedAccGears,
-                            gLocList[_i].mSpeedRedGears ) );
+                    else
+                    {
+                        _functionform = _functionform + "0";
+                    }
                 }
+                _sw.WriteLine( String.Format( "{0},{1},\"{2}\",{3},\"{4}\",{5},{6},{7},{8},{9},{10}",
+                        gLocList[_i].mLocAddr,
+                        gLocList[_i].mLocAddr_dbl,
+                        gLocList[_i].mLocName.Replace( "\"", "\"\"" ),
+                        gLocList[_i].mLocItemNo,
+                        gLocList[_i].mLocManufacture.Replace( "\"", "\"\"" ),
+                        _functionform,
+                        gLocList[_i].mMaxSpeed,
+                        gLocList[_i].mSpeedAccRatio,
+                        gLocList[_i].mSpeedRedRatio,
+                        gLocList[_i].mSpeedAccGears,
+                        gLocList[_i].mSpeedRedGears ) );
             }
 
             _sw.Close();
@@ -1640,16 +1638,14 @@ namespace RailuinoGUI
                     int _localadr;
                     int _localadrdbl;
                     _localadrdbl = GetAddress( gLocList[cBox_LocChange.SelectedIndex].mLocAddr_dbl );
+                    _localadr = GetAddress( gLocList[cBox_LocChange.SelectedIndex].mLocAddr );
+                    if ( _localadrdbl == 0 )
                     {
-                        _localadr = GetAddress( gLocList[cBox_LocChange.SelectedIndex].mLocAddr );
-                        if ( _localadrdbl == 0 )
-                        {
-                            g.DrawString( "Adr:" + _localadr.ToString() + " - " + gLocName, font, System.Drawing.Brushes.Red, 160, 260, sf );
-                        }
-                        else
-                        {
-                            g.DrawString( "Adr:" + _localadr.ToString() + "/" + _localadrdbl.ToString() + " - " + gLocName, font, System.Drawing.Brushes.Red, 160, 260, sf );
-                        }
+                        g.DrawString( "Adr:" + _localadr.ToString() + " - " + gLocName, font, System.Drawing.Brushes.Red, 160, 260, sf );
+                    }
+                    else
+                    {
+                        g.DrawString( "Adr:" + _localadr.ToString() + "/" + _localadrdbl.ToString() + " - " + gLocName, font, System.Drawing.Brushes.Red, 160, 260, sf );
                     }
                 }
 
@@ -1875,10 +1871,8 @@ namespace RailuinoGUI
             _dlg.cBox_LocName.Text = gLocList[cBox_LocChange.SelectedIndex].mLocName;
             _dlg.tBox_ArtNo.Text = gLocList[cBox_LocChange.SelectedIndex].mLocItemNo.ToString();
             _dlg.cBox_Manufacture.Text = gLocList[cBox_LocChange.SelectedIndex].mLocManufacture;
-            {
-                _dlg.tBox_Addr.Text = _addr.ToString();
-                _dlg.tBox_AddrHigh.Text = _addr_dbl.ToString();
-            }
+            _dlg.tBox_Addr.Text = _addr.ToString();
+            _dlg.tBox_AddrHigh.Text = _addr_dbl.ToString();
             _dlg.cBox_MFXLoco1.Checked = _mfxloco;
             _dlg.cBox_MFXLoco2.Checked = _mfxlocodbl;
             _dlg.numUpDown_MaxSpeed.Value = gLocList[cBox_LocChange.SelectedIndex].mMaxSpeed;
@@ -1974,10 +1968,8 @@ namespace RailuinoGUI
             _dlg.cBox_LocName.Text = "";
             _dlg.tBox_ArtNo.Text = "";
             _dlg.cBox_Manufacture.Text = "";
-            {
-                _dlg.tBox_Addr.Text = "0";
-                _dlg.tBox_AddrHigh.Text = "0";
-            }
+            _dlg.tBox_Addr.Text = "0";
+            _dlg.tBox_AddrHigh.Text = "0";
             _dlg.numUpDown_MaxSpeed.Value = _DefaultMaxSpeed;
             _dlg.numUpDown_AccRatio.Value = _DefaultAccScale;
             _dlg.numUpDown_ReduceRatio.Value = _DefaultReduceScale;
